@@ -1,0 +1,71 @@
+using UnityEngine;
+using System.Collections;
+
+public static class Extensions_Texture
+{
+	/// <summary>
+	/// Waits delay seconds, then lerps only the alpha from startLevel to endLevel and keeps RGB.
+	/// </summary>
+	public static IEnumerator FadeGUITexture(this GUITexture myGUItexture,float startLevel,float endLevel,float delay,float duration,System.Action onComplete)
+	{
+		yield return new WaitForSeconds(delay);
+		
+		// With duration 0.5, speed is 2, so t reaches 1 after half a second.
+		float speed = 1f/duration;
+		float t = 0f;
+		while(t<1f)
+		{
+			float f = Mathf.Lerp(startLevel,endLevel,t);
+			myGUItexture.color = new Color(myGUItexture.color.r,myGUItexture.color.g,myGUItexture.color.b,f);
+			yield return null;
+			t+=Time.deltaTime*speed;
+		}
+		
+		onComplete();
+	}
+	
+	
+	/// <summary>
+	/// Works like FadeGUITexture but on a material's main colour.
+	/// </summary>
+	public static IEnumerator FadeMaterialAlpha(this Material materialToFade,float startLevel,float endLevel,float delay,float duration,System.Action onComplete)
+	{
+		yield return new WaitForSeconds(delay);
+		
+		float speed = 1f/duration;
+		float t = 0f;
+		while(t<1f)
+		{
+			float f = Mathf.Lerp(startLevel,endLevel,t);
+			
+			materialToFade.color=new Color(materialToFade.color.r,materialToFade.color.g,materialToFade.color.b,f);
+			yield return null;
+			t+=Time.deltaTime*speed;
+		}
+		
+		onComplete();
+		
+		
+	}
+	
+	public static IEnumerator FadeMaterialColor(this Material materialToFade,string colorPropertyName,Color startColor,Color endColor,float delay,float duration,System.Action onComplete)
+	{
+		yield return new WaitForSeconds(delay);
+		float speed = 1f/duration;
+		Color c = startColor;
+		float t = 0f;
+		while(t<1f)
+		{
+			// Each step lerps from the previous colour, so the change speeds up toward endColor
+			// instead of moving evenly.
+			c = Color.Lerp(c,endColor,t);
+			materialToFade.SetColor(colorPropertyName, c);
+			yield return null;
+			t+=Time.deltaTime*speed;
+		}
+		
+		onComplete();
+		
+		
+	}
+}
