@@ -61,6 +61,7 @@ public class Health : MonoBehaviour
 
     void OnEnable()
     {
+        StartCoroutine(Regenerate());
     }
 
     public void OnDamage(float amount, Vector3 fromDirection)
@@ -139,7 +140,7 @@ public class Health : MonoBehaviour
     {
         if (regenerateSpeed > 0.0f)
         {
-            while (enabled = true)
+            while (enabled == true)
             {
                 // Heals only after three seconds with no damage, then once a second by
                 // regenerateSpeed.

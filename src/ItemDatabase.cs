@@ -223,7 +223,7 @@ public class ItemDatabase : MonoBehaviour {
 		{
 			doneWSlot = true;
 			m_cardDeck.Remove(currentDeckCards[0]);
-			m_cardDeck.Add(currentDeckCards[0]);
+			m_playerDeck.Add(currentDeckCards[0]);
 
 			m_playerCards ++;
 			Slot s = m_itemDictionary[currentDeckCards[0]].GetComponent<Slot>();

@@ -34,5 +34,6 @@ public class Panel : MonoBehaviour {
 
 	public void PickACard()
 	{
+		m_database.GetARandomSplice();
 	}
 }

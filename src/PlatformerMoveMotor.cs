@@ -221,6 +221,13 @@ public class PlatformerMoveMotor : MonoBehaviour
 		}
 	}
 
+    // Sent by JumpReward when the player touches a jump pad.
+    void RewardJump(Vector2 force) {
+        m_rigidbody2D.AddForce(force, ForceMode2D.Impulse);
+        if(m_jumpAwardEffect)
+            m_jumpAwardEffect.Play();
+    }
+
     void ForwardPush() {
         m_rigidbody2D.AddForce(new Vector2(5f, 2f), ForceMode2D.Impulse);
     }

@@ -21,6 +21,7 @@ public class SpawnAtCheckpoint : MonoBehaviour {
 		transform.position = checkpoint.position;
 		// Rotation is copied too, so a tilted marker tilts the player.
 		transform.rotation = checkpoint.rotation;
+		ResetHealthOnAll();
 
 		// The effect spawns at the new position because it runs after the move.
 		Spawner.Spawn(spawnEffect, transform.position, transform.rotation);
