@@ -11,9 +11,27 @@ public abstract class EngineReset
 		Engine.Reset();
 	}
 
-	protected static void Run(float seconds, float frame = 0.02f)
+	protected static void Run(float seconds)
 	{
-		for (float t = 0; t < seconds - 1e-4f; t += frame)
-			Engine.Step(frame);
+		for (float t = 0; t < seconds - 1e-4f; t += 0.02f)
+			Engine.Step(0.02f);
+	}
+
+	/// <summary>The example's level, built as a scene; returns its player.</summary>
+	protected static GameObject Level(bool withScore = false)
+	{
+		Scenes.AddAll();
+		Engine.Build(() => {
+			if (withScore)
+				new GameObject("Score", typeof(Workshop.Score));
+			Scenes.Level();
+		});
+		return GameObject.FindGameObjectWithTag("Player");
+	}
+
+	protected static void RunUntil(System.Func<bool> done, float maxSeconds = 30f)
+	{
+		for (float t = 0; t < maxSeconds && !done(); t += 0.02f)
+			Engine.Step(0.02f);
 	}
 }
