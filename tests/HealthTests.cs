@@ -44,6 +44,7 @@ public class HealthTests : EngineReset
 		Assert.False(health.enabled);
 		Run(2f);
 		Assert.Equal(100f, health.health);
+		Assert.False(health.enabled);
 	}
 
 	[Fact]
