@@ -42,9 +42,12 @@ public class HealthTests : EngineReset
 		Run(4f);
 		Assert.Equal(100f, health.health);
 		Assert.False(health.enabled);
-		Run(2f);
-		Assert.Equal(100f, health.health);
-		Assert.False(health.enabled);
+		for (int i = 0; i < 100; i++)
+		{
+			Engine.Step(0.02f);
+			Assert.Equal(100f, health.health);
+			Assert.False(health.enabled);
+		}
 	}
 
 	[Fact]
