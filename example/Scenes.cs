@@ -242,10 +242,13 @@ public static class Scenes
 		return popup.gameObject;
 	}
 
-	static GameObject MainCamera()
+	/// <summary>A camera tagged MainCamera, with the given components beside it.</summary>
+	public static GameObject MainCamera(params Type[] components)
 	{
 		GameObject camera = new GameObject("Main Camera", typeof(Camera));
 		camera.tag = "MainCamera";
+		foreach (Type type in components)
+			camera.AddComponent(type);
 		return camera;
 	}
 

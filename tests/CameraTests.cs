@@ -23,12 +23,9 @@ public class CameraTests : EngineReset
 	{
 		ParticleSystem pop = null;
 		Engine.Build(() => {
-			GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(PerlinShake));
-			camera.tag = "MainCamera";
+			GameObject camera = Scenes.MainCamera(typeof(PerlinShake));
 			camera.GetComponent<PerlinShake>().camObject = Scenes.Child("ShakeRig", camera.transform);
-			GameObject player = new GameObject("Player", typeof(Rigidbody2D), typeof(BoxCollider2D));
-			player.tag = "Player";
-			player.GetComponent<Rigidbody2D>().isKinematic = true;
+			Body("Player", Vector3.zero);
 			GameObject ramp = Scenes.Trigger("Ramp", new Vector3(5, 0), Vector2.one, typeof(AudioSource), typeof(ParticleSystem), typeof(Ending_Ramp_));
 			ramp.GetComponent<AudioSource>().clip = AudioClip.Create("Ramp", 44100, 1, 44100, false);
 			pop = ramp.GetComponent<ParticleSystem>();

@@ -36,8 +36,7 @@ public class CutsceneTests : EngineReset
 		Engine.Build(() => {
 			GameObject player = Scenes.Player(Vector3.zero);
 			player.GetComponent<Rigidbody2D>().isKinematic = true;
-			GameObject camera = new GameObject("Main Camera", typeof(Camera));
-			camera.tag = "MainCamera";
+			GameObject camera = Scenes.MainCamera();
 			CutSceneCameraControl cameras = new GameObject("Cameras", typeof(CutSceneCameraControl)).GetComponent<CutSceneCameraControl>();
 			cameras.mainCam = camera.GetComponent<Camera>();
 			cameras.beginningLvlCam = new GameObject("Beginning", typeof(Camera), typeof(Animator), typeof(PerlinShake));
@@ -76,9 +75,7 @@ public class CutsceneTests : EngineReset
 		ParticleSystem fx = null;
 		SimpleAnimTrigger simple = null;
 		Engine.Build(() => {
-			GameObject player = new GameObject("Player", typeof(Rigidbody2D), typeof(BoxCollider2D));
-			player.tag = "Player";
-			player.GetComponent<Rigidbody2D>().isKinematic = true;
+			Body("Player", Vector3.zero);
 			main = new GameObject("Flower", typeof(Animator)).GetComponent<Animator>();
 			fx = new GameObject("Pollen", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 			scripted = Scenes.Trigger("Scripted", Vector3.zero, Vector2.one, typeof(ScriptedAnimationController)).GetComponent<ScriptedAnimationController>();

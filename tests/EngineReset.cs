@@ -29,6 +29,17 @@ public abstract class EngineReset
 		return GameObject.FindGameObjectWithTag("Player");
 	}
 
+	/// <summary>A kinematic body tagged Player: it moves only where a test puts it.</summary>
+	protected static GameObject Body(string name, Vector3 position, bool trigger = false)
+	{
+		GameObject body = new GameObject(name, typeof(Rigidbody2D), typeof(BoxCollider2D));
+		body.tag = "Player";
+		body.transform.position = position;
+		body.GetComponent<Rigidbody2D>().isKinematic = true;
+		body.GetComponent<BoxCollider2D>().isTrigger = trigger;
+		return body;
+	}
+
 	protected static void RunUntil(System.Func<bool> done, float maxSeconds = 30f)
 	{
 		for (float t = 0; t < maxSeconds && !done(); t += 0.02f)

@@ -12,16 +12,6 @@ public class HazardsTests : EngineReset
 		void Close() { closed++; }
 	}
 
-	static GameObject Body(string name, Vector3 position, bool trigger = false)
-	{
-		GameObject body = new GameObject(name, typeof(Rigidbody2D), typeof(BoxCollider2D));
-		body.tag = "Player";
-		body.transform.position = position;
-		body.GetComponent<Rigidbody2D>().isKinematic = true;
-		body.GetComponent<BoxCollider2D>().isTrigger = trigger;
-		return body;
-	}
-
 	[Fact]
 	public void GolemTriggerSetsTheGolemsRollingAndRemovesThemLater()
 	{
@@ -86,8 +76,7 @@ public class HazardsTests : EngineReset
 	{
 		EarthQuakeBehavior quake = null;
 		Engine.Build(() => {
-			GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(PerlinShake));
-			camera.tag = "MainCamera";
+			Scenes.MainCamera(typeof(PerlinShake));
 			Body("Player", Vector3.zero);
 			quake = Scenes.Trigger("Quake", Vector3.zero, Vector2.one, typeof(Animation), typeof(ParticleSystem), typeof(EarthQuakeBehavior)).GetComponent<EarthQuakeBehavior>();
 			quake.Anim = quake.GetComponent<Animation>();

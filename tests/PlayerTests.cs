@@ -122,9 +122,7 @@ public class PlayerTests : EngineReset
 	{
 		BlurOptimized blur = null;
 		Engine.Build(() => {
-			GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(BlurOptimized));
-			camera.tag = "MainCamera";
-			blur = camera.GetComponent<BlurOptimized>();
+			blur = Scenes.MainCamera(typeof(BlurOptimized)).GetComponent<BlurOptimized>();
 			blur.enabled = false;
 			new GameObject("StartupScreen", typeof(StartupScreen));
 		});
