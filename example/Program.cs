@@ -14,7 +14,7 @@ public static class Program
 	public static int Main()
 	{
 		// Kept per user outside the project, as the engine keeps them, so a next run sees this one's.
-		string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "splice-runner", "prefs.txt");
+		string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "splice-runner", "prefs.txt");
 		Directory.CreateDirectory(Path.GetDirectoryName(prefs));
 		PlayerPrefs.FilePath = prefs;
 

@@ -232,6 +232,8 @@ public class ItemDatabase : MonoBehaviour {
 			slotTransform = m_itemDictionary[currentDeckCards[0]].GetComponent<RectTransform>();
 		}
 
+		m_scores.UpdateScoreTallies();
+
 		// Loops until a roll succeeds, so an item with probability 0 is never kept and a
 		// low-probability deck can take many passes.
 		while (!doneWSlot)
@@ -262,7 +264,6 @@ public class ItemDatabase : MonoBehaviour {
 			}
 		}
 
-		m_scores.UpdateScoreTallies();
 		UpdateMyCollectionStats();
 		if(m_scrollRect)
 		{

@@ -45,7 +45,7 @@ public class ScoreTally : MonoBehaviour {
 			go.SetActive(false);
 		}
 
-		if(m_neucleotidesAvailable >= 1) {
+		if(m_strandsAvailable >= 1) {
 			m_DNAStrands.text = m_strandsFound.ToString() +"/"+m_strandsAvailable.ToString();
 
 		}
@@ -107,7 +107,7 @@ public class ScoreTally : MonoBehaviour {
 	}
 
 	void Start() {
-		if(m_walletAmount > m_costPerCard) {
+		if(m_walletAmount >= m_costPerCard) {
 			EnableButton(m_spliceAvailable, true);
 			EnableButton(m_beginSpliceSelection, true);
 			StartCoroutine(ShowText(m_spliceNotification, "New Splice Available!" , 1.0f));

@@ -44,6 +44,9 @@ public class TriggerOnPresence2D : MonoBehaviour
 			// Only the first arrival into an empty trigger sends enter signals.
 			if( sendSignal ){
 				m_enterSignals.SendSignals(this);
+				// Enter-once signals are sent on the first arrival only, once in the trigger's life.
+				m_enterOnceSignals.onlyOnce = true;
+				m_enterOnceSignals.SendSignals(this);
 				// Enable ourselves
 				enabled = true;
 			}

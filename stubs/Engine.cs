@@ -136,7 +136,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Forgets every object, scene, layer, key and saved preference (for tests).</summary>
+		/// <summary>Forgets every object, scene, layer, key and saved preference, and fixes the random seed (for tests).</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in s_objects)
@@ -163,6 +163,7 @@ namespace UnityEngine
 			Input.Reset();
 			UnitySampleAssets.CrossPlatformInput.CrossPlatformInputManager.Reset();
 			PlayerPrefs.FilePath = null;
+			Random.InitState(0);
 			PlayerPrefs.DeleteAll();
 		}
 

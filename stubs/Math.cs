@@ -248,7 +248,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random s_random = new System.Random(0);
+		// Seeded anew on each run, as the engine does; tests fix it through Engine.Reset.
+		static System.Random s_random = new System.Random();
 
 		public static void InitState(int seed) { s_random = new System.Random(seed); }
 

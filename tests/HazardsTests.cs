@@ -7,8 +7,9 @@ public class HazardsTests : EngineReset
 	/// <summary>Counts the signals a receiver gets.</summary>
 	class Door : MonoBehaviour
 	{
-		public int opened, closed;
+		public int opened, closed, openedOnce;
 		void Open() { opened++; }
+		void OpenOnce() { openedOnce++; }
 		void Close() { closed++; }
 	}
 
@@ -50,6 +51,7 @@ public class HazardsTests : EngineReset
 			presence.m_enterSignals.onlyOnce = true;
 			presence.m_enterSignals.receivers = new[] { new ReceiverItem { receiver = door.gameObject, action = "Open" } };
 			presence.m_exitSignals.receivers = new[] { new ReceiverItem { receiver = door.gameObject, action = "Close", delay = 0.5f } };
+			presence.m_enterOnceSignals.receivers = new[] { new ReceiverItem { receiver = door.gameObject, action = "OpenOnce" } };
 		});
 		Transform a = GameObject.Find("A").transform, b = GameObject.Find("B").transform;
 		a.position = Vector3.zero;
@@ -69,6 +71,7 @@ public class HazardsTests : EngineReset
 		a.position = Vector3.zero;
 		Run(0.1f);
 		Assert.Equal(1, door.opened);
+		Assert.Equal(1, door.openedOnce);
 	}
 
 	[Fact]

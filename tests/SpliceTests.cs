@@ -6,14 +6,14 @@ using Xunit;
 /// <summary>Job 12: the tally and skill meter; job 13: the splice collection.</summary>
 public class SpliceTests : EngineReset
 {
-	static ScoreTally Tally(int wallet, int deaths, int nucleotides, int strands, int complete)
+	static ScoreTally Tally(int wallet, int deaths, int nucleotides, int strands, int complete, int nucleotidesAvailable = 2)
 	{
 		Engine.Reset();
 		PlayerPrefs.SetInt("Wallet", wallet);
 		PlayerPrefs.SetInt("LevelScore", 320);
 		PlayerPrefs.SetInt("DNA_PickUp", 2);
 		PlayerPrefs.SetInt("player_DNA_PickUp", strands);
-		PlayerPrefs.SetInt("Neucliotide", 2);
+		PlayerPrefs.SetInt("Neucliotide", nucleotidesAvailable);
 		PlayerPrefs.SetInt("player_Neucliotide", nucleotides);
 		PlayerPrefs.SetInt("Deaths", deaths);
 		PlayerPrefs.SetInt("DidCompleteLevel", complete);
@@ -54,7 +54,8 @@ public class SpliceTests : EngineReset
 		Assert.Equal("Runner", Tally(0, 0, 1, 1, 1).m_skillTitle.text);
 		Assert.Equal("Splicer", Tally(0, 0, 2, 1, 1).m_skillTitle.text);
 		Assert.Equal("Beginner", Tally(0, 0, 2, 2, 0).m_skillTitle.text);
-		Assert.False(Tally(-20, 0, 2, 2, 1).m_spliceAvailable.interactable);
+		Assert.True(Tally(-20, 0, 2, 2, 1).m_spliceAvailable.interactable);
+		Assert.Equal("2/2", Tally(0, 0, 0, 2, 1, 0).m_DNAStrands.text);
 
 		tally = Tally(300, 0, 2, 2, 1);
 		Assert.True(tally.m_spliceAvailable.interactable);
@@ -97,6 +98,7 @@ public class SpliceTests : EngineReset
 		database.GetARandomSplice();
 		Assert.Equal("10%", database.m_percentageFound.text);
 		Assert.Equal("400", database.m_scores.m_wallet.text);
+		Assert.Equal("1", database.m_spliceQuantity.text);
 		List<int> owned = Saved("PlayerDeck");
 		Assert.Single(owned);
 		Assert.Equal(9, Saved("CardDeck").Count);
