@@ -93,7 +93,8 @@ public class CutsceneController : MonoBehaviour
         {
             // The timeline advances only while animPlay is set, which happens on player entry.
             time += Time.deltaTime * 1;
-            rockEmissionRate = 20.0f;
+            // Until the main animation fires; the later stages then set their own rates.
+            if (!hasFiredMainAnimations) rockEmissionRate = 20.0f;
         }
 
         if (!hasFiredMainAnimations && time > mainAnimDelay)
@@ -137,6 +138,8 @@ public class CutsceneController : MonoBehaviour
             // seconds.
             animPlay = false;
         }
+
+        PlayAnimEffects();
 
 
 

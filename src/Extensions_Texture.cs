@@ -20,6 +20,7 @@ public static class Extensions_Texture
 			yield return null;
 			t+=Time.deltaTime*speed;
 		}
+		myGUItexture.color = new Color(myGUItexture.color.r,myGUItexture.color.g,myGUItexture.color.b,endLevel);
 		
 		onComplete();
 	}
@@ -42,6 +43,7 @@ public static class Extensions_Texture
 			yield return null;
 			t+=Time.deltaTime*speed;
 		}
+		materialToFade.color=new Color(materialToFade.color.r,materialToFade.color.g,materialToFade.color.b,endLevel);
 		
 		onComplete();
 		
@@ -56,13 +58,12 @@ public static class Extensions_Texture
 		float t = 0f;
 		while(t<1f)
 		{
-			// Each step lerps from the previous colour, so the change speeds up toward endColor
-			// instead of moving evenly.
-			c = Color.Lerp(c,endColor,t);
+			c = Color.Lerp(startColor,endColor,t);
 			materialToFade.SetColor(colorPropertyName, c);
 			yield return null;
 			t+=Time.deltaTime*speed;
 		}
+		materialToFade.SetColor(colorPropertyName, endColor);
 		
 		onComplete();
 		

@@ -39,26 +39,26 @@ public class LevelGenerate : MonoBehaviour
     }
     void SpawnEasyLevel()
     {
+        // Integer Range excludes the max, so the index stays within 0..Length-1.
+        curentLevelIndex = Random.Range(0, EasyLevels.Length);
         if (EasyLevels.Length != 0 && EasyLevels[curentLevelIndex] != null)
         {
-            // Integer Range excludes the max, so the index stays within 0..Length-1.
-            curentLevelIndex = Random.Range(0, EasyLevels.Length);
             Instantiate(EasyLevels[curentLevelIndex], transform.position, Quaternion.identity);
         }
     }
     void SpawnMediumLevel()
     {
+        curentLevelIndex = Random.Range(0, MediumLevels.Length);
         if(MediumLevels.Length != 0 && MediumLevels[curentLevelIndex] != null)
         {
-            curentLevelIndex = Random.Range(0, MediumLevels.Length);
             Instantiate(MediumLevels[curentLevelIndex], transform.position, Quaternion.identity);
         }
     }
     void SpawnHardLevel()
     {
+        curentLevelIndex = Random.Range(0, HardLevels.Length);
         if (HardLevels.Length != 0 && HardLevels[curentLevelIndex] != null)
         {
-            curentLevelIndex = Random.Range(0, HardLevels.Length);
             Instantiate(HardLevels[curentLevelIndex], transform.position, Quaternion.identity);
         }
     }

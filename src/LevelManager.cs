@@ -31,7 +31,7 @@ public class LevelManager : MonoBehaviour {
 
 		// there's only 3 sets of levels right now, couldn't figure out a way to
 		// make this work better because of boundaries
-		if(lastLvl > levelMedCutoff && lastLvl < levelHardCutoff)
+		if(lastLvl >= levelMedCutoff && lastLvl < levelHardCutoff)
 		{
 			playedAMediumLevel = true;
 		}

@@ -78,7 +78,8 @@ public class PerlinShake : MonoBehaviour
 	{
 		float elapsed = 0.0f;
 		
-		Vector3 originalCamPos = new Vector3(x,y,z);
+		Vector3 originalCamPos = camObject.transform.localPosition;
+		z = originalCamPos.z;
 		
 		float randomStart = Random.Range(-1000.0f, 1000.0f);
 		
@@ -122,7 +123,8 @@ public class PerlinShake : MonoBehaviour
 	{
 		float elapsed = 0.0f;
 		
-		Vector3 originalCamPos = new Vector3(x,y,z);
+		Vector3 originalCamPos = camObject.transform.localPosition;
+		z = originalCamPos.z;
 		
 		float randomStart = Random.Range(-1000.0f, 1000.0f);
 		
@@ -159,7 +161,8 @@ public class PerlinShake : MonoBehaviour
 	{
 		float elapsed = 0.0f;
 		
-		Vector3 originalCamPos = new Vector3(x,y,z);
+		Vector3 originalCamPos = camObject.transform.localPosition;
+		z = originalCamPos.z;
 		
 		float randomStart = Random.Range(-1000.0f, 1000.0f);
 		

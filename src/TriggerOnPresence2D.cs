@@ -57,6 +57,8 @@ public class TriggerOnPresence2D : MonoBehaviour
 	{
 		// We only care about trigger colliders
 		if( other.isTrigger == false ){ return; }
+		// Only an object that entered can empty the trigger.
+		if( m_objects.Contains(other.gameObject) == false ){ return; }
 
 		// Force remove game object even if it's not the tagged one. There shouldn't
 		// be an unbalance.

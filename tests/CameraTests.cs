@@ -25,6 +25,7 @@ public class CameraTests : EngineReset
 		Engine.Build(() => {
 			GameObject camera = Scenes.MainCamera(typeof(PerlinShake));
 			camera.GetComponent<PerlinShake>().camObject = Scenes.Child("ShakeRig", camera.transform);
+			camera.GetComponent<PerlinShake>().camObject.transform.localPosition = new Vector3(0, 0, -2);
 			Body("Player", Vector3.zero);
 			GameObject ramp = Scenes.Trigger("Ramp", new Vector3(5, 0), Vector2.one, typeof(AudioSource), typeof(ParticleSystem), typeof(Ending_Ramp_));
 			ramp.GetComponent<AudioSource>().clip = AudioClip.Create("Ramp", 44100, 1, 44100, false);
@@ -38,23 +39,24 @@ public class CameraTests : EngineReset
 		for (int i = 0; i < 30; i++)
 		{
 			Engine.Step(0.02f);
-			moved = System.Math.Max(moved, rig.localPosition.magnitude);
+			moved = System.Math.Max(moved, ((Vector2)rig.localPosition).magnitude);
+			Assert.Equal(-2f, rig.localPosition.z);
 		}
 		Assert.True(moved > 0.01f);
-		Assert.Equal(Vector3.zero, rig.localPosition);
+		Assert.Equal(new Vector3(0, 0, -2), rig.localPosition);
 
 		new GameObject("Quake", typeof(AutoShake));
 		Engine.Step(0.02f);
 		Engine.Step(0.02f);
-		Assert.True(rig.localPosition.magnitude > 0.01f);
+		Assert.True(((Vector2)rig.localPosition).magnitude > 0.01f);
 		Run(1f);
-		Assert.Equal(Vector3.zero, rig.localPosition);
+		Assert.Equal(new Vector3(0, 0, -2), rig.localPosition);
 
 		GameObject.Find("Player").transform.position = new Vector3(5, 0);
 		Engine.Step(0.02f);
 		Assert.True(GameObject.Find("Ramp").GetComponent<AudioSource>().isPlaying);
 		Assert.True(pop.isPlaying);
 		Engine.Step(0.02f);
-		Assert.True(rig.localPosition.magnitude > 0.01f);
+		Assert.True(((Vector2)rig.localPosition).magnitude > 0.01f);
 	}
 }

@@ -56,12 +56,17 @@ public class CutsceneTests : EngineReset
 		Assert.True(GameObject.Find("Beginning").GetComponent<Animator>().GetBool("BeginningTriggered"));
 		Assert.False(GameObject.Find("Player").GetComponent<PlatformerController>().enabled);
 		Assert.False(cut.GetComponent<Collider2D>().enabled);
+		Assert.Equal(20f, cut.GetComponent<ParticleSystem>().emissionRate);
 
 		Run(0.9f);
 		Assert.False(grower.GetBool("Growing"));
 		Run(0.2f);
 		Assert.True(grower.GetBool("Growing"));
-		Run(1.6f);
+		Assert.Equal(10f, cut.GetComponent<ParticleSystem>().emissionRate);
+		Run(1.0f);
+		Assert.Equal(35f, cut.GetComponent<ParticleSystem>().emissionRate);
+		Run(0.6f);
+		Assert.Equal(0f, cut.GetComponent<ParticleSystem>().emissionRate);
 		Assert.True(GameObject.Find("Main Camera").GetComponent<Camera>().enabled);
 		Assert.False(GameObject.Find("Beginning").GetComponent<Camera>().enabled);
 		Assert.True(GameObject.Find("Player").GetComponent<PlatformerController>().enabled);
