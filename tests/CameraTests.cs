@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 7: camera follow with parallax, shakes, the ending ramp.</summary>
+/// <summary>Camera follow with parallax, shakes, the ending ramp.</summary>
 public class CameraTests : EngineReset
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 8: cut scenes at the start and end of a level.</summary>
+/// <summary>Cut scenes at the start and end of a level.</summary>
 public class CutsceneTests : EngineReset
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 9: hazards and set pieces.</summary>
+/// <summary>Hazards and set pieces.</summary>
 public class HazardsTests : EngineReset
 {
 	/// <summary>Counts the signals a receiver gets.</summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 5: damage, death, respawn, regeneration, award.</summary>
+/// <summary>Damage, death, respawn, regeneration, award.</summary>
 public class HealthTests : EngineReset
 {
 	[Fact]

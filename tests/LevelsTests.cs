@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 10: random level chunks; job 11: the next level choice.</summary>
+/// <summary>Random level chunks; the next level choice.</summary>
 public class LevelsTests : EngineReset
 {
 	[Fact]

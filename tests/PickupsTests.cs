@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 6: pickups, score, the jump pad and the scene jump.</summary>
+/// <summary>Pickups, score, the jump pad and the scene jump.</summary>
 public class PickupsTests : EngineReset
 {
 	[Fact]

@@ -4,7 +4,7 @@ using UnityStandardAssets.ImageEffects;
 using UnitySampleAssets.CrossPlatformInput;
 using Xunit;
 
-/// <summary>Job 3: run, jump, crouch, hover; job 4: tune the player; job 2: pause and blur.</summary>
+/// <summary>Run, jump, crouch, hover; tune the player; pause and blur.</summary>
 public class PlayerTests : EngineReset
 {
 	static GameObject Runner(out JumpController jump)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 14: scenery; job 15: the audio and texture helpers.</summary>
+/// <summary>Scenery; the audio and texture helpers.</summary>
 public class SceneryTests : EngineReset
 {
 	[Fact]

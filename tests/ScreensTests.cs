@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 1: start and move between screens.</summary>
+/// <summary>Start and move between screens.</summary>
 public class ScreensTests : EngineReset
 {
 	[Fact]

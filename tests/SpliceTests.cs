@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 12: the tally and skill meter; job 13: the splice collection.</summary>
+/// <summary>The tally and skill meter; the splice collection.</summary>
 public class SpliceTests : EngineReset
 {
 	static ScoreTally Tally(int wallet, int deaths, int nucleotides, int strands, int complete, int nucleotidesAvailable = 2)
