@@ -112,7 +112,7 @@ public class ItemDatabase : MonoBehaviour {
 		if(!hasDeckOfCards)
 		{
 			string json2 = Newtonsoft.Json.JsonConvert.SerializeObject(m_cardDeck);
-			PlayerPrefs.SetString("CardDeck", json2.ToString());
+			PlayerPrefs.SetString("CardDeck", json2);
 		}
 
 		//This makes Slots
@@ -123,8 +123,7 @@ public class ItemDatabase : MonoBehaviour {
 		{
 			// Integer division when both fields are ints, so 25 in the wallet at 10 per card shows
 			// 2.
-			float tmpNum = (m_scores.m_walletAmount / m_scores.m_costPerCard);
-			m_spliceQuantity.text = Mathf.RoundToInt(tmpNum).ToString();
+			m_spliceQuantity.text = (m_scores.m_walletAmount / m_scores.m_costPerCard).ToString();
 		}
 	}
 
@@ -152,7 +151,7 @@ public class ItemDatabase : MonoBehaviour {
 		int enumSize = System.Enum.GetValues(typeof(Item.ItemType)).Length;
 		for(int type = 0; type < enumSize; type++)
 		{
-			Transform tmpPanel = (Transform)Instantiate(m_panelPrefabToHoldSlots.transform);
+			Transform tmpPanel = Instantiate(m_panelPrefabToHoldSlots.transform);
 			tmpPanel.SetParent(m_panelContentContainer.transform, false);
 			Panel p = tmpPanel.GetComponent<Panel>();
 
@@ -169,7 +168,7 @@ public class ItemDatabase : MonoBehaviour {
 
 				for(int j = 0; j < lstOfItemsPerType.Count; j++)
 				{
-					Transform tmp = (Transform)Instantiate(m_slotPrefab.transform);
+					Transform tmp = Instantiate(m_slotPrefab.transform);
 
 					// Add throws on a repeated id, so item ids must be unique.
 					m_itemDictionary.Add(lstOfItemsPerType[j].id, tmp);
@@ -193,7 +192,7 @@ public class ItemDatabase : MonoBehaviour {
 	public void UpdateMyCollectionStats()
 	{
 		// With 30 of 120 cards owned this shows 25%. It divides by zero if no items loaded.
-		float percentage = (float)m_playerCards/(float)m_totalCards * 100;
+		float percentage = (float)m_playerCards/m_totalCards * 100;
 
 		if(m_percentageFound)
 		{
@@ -256,8 +255,7 @@ public class ItemDatabase : MonoBehaviour {
 				slotTransform = m_itemDictionary[m_items[item].id].GetComponent<RectTransform>();
 
 				//This is the spinner!!!
-				float tmpNum = (m_scores.m_walletAmount / m_scores.m_costPerCard);
-				m_spliceQuantity.text = Mathf.RoundToInt(tmpNum).ToString();
+				m_spliceQuantity.text = (m_scores.m_walletAmount / m_scores.m_costPerCard).ToString();
 				m_splicePicker.sprite = s.m_slotImage.sprite;
 				m_spliceTitle.text = s.m_slotItem.name;
 				m_spliceDescription.text = s.m_slotItem.description;
@@ -272,11 +270,11 @@ public class ItemDatabase : MonoBehaviour {
 
 		// Both decks are saved after every draw so progress survives a restart.
 		string json = Newtonsoft.Json.JsonConvert.SerializeObject(m_playerDeck);
-		PlayerPrefs.SetString("PlayerDeck", json.ToString());
+		PlayerPrefs.SetString("PlayerDeck", json);
 
 		//this is setting the card deck minus the card that was just found.
 		string json2 = Newtonsoft.Json.JsonConvert.SerializeObject(m_cardDeck);
-		PlayerPrefs.SetString("CardDeck", json2.ToString());
+		PlayerPrefs.SetString("CardDeck", json2);
 			
 	}
 
@@ -361,7 +359,7 @@ public class ItemDatabase : MonoBehaviour {
 		foreach (Item slotItem in m_items)
 		{
 			// Parented with worldPositionStays true, so the scale is reset to one afterwards.
-			GameObject go = Instantiate(m_creditSlot, m_creditsContentContainer.transform.position, m_creditsContentContainer.transform.rotation) as GameObject;
+			GameObject go = Instantiate(m_creditSlot, m_creditsContentContainer.transform.position, m_creditsContentContainer.transform.rotation);
 			go.transform.SetParent(m_creditsContentContainer.transform, true);
 			go.transform.localScale = Vector3.one;
 			

@@ -56,7 +56,7 @@ public class ScoreTally : MonoBehaviour {
 
 		// Wallet as a fraction of one card, clamped to 1; wallet 150 with cost 300 gives 0.5,
 		// wallet 450 gives 1.
-		float percentageOfSkillToSplice = (float) m_walletAmount / (float) m_costPerCard;
+		float percentageOfSkillToSplice = (float) m_walletAmount / m_costPerCard;
 
 		if(percentageOfSkillToSplice > 1)
 			percentageOfSkillToSplice = 1.0f;
