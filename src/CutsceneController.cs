@@ -92,7 +92,7 @@ public class CutsceneController : MonoBehaviour
         if (animPlay)
         {
             // The timeline advances only while animPlay is set, which happens on player entry.
-            time += Time.deltaTime * 1;
+            time += Time.deltaTime;
             // Until the main animation fires; the later stages then set their own rates.
             if (!hasFiredMainAnimations) rockEmissionRate = 20.0f;
         }
@@ -228,7 +228,7 @@ public class CutsceneController : MonoBehaviour
         for (int i = 0; i < particleEmitters.Length; i++)
         {
             emitterObject = particleEmitters[i].GetComponent<ParticleSystem>();
-            emitterObject.GetComponent<ParticleSystem>().emissionRate = rockEmissionRate;
+            emitterObject.emissionRate = rockEmissionRate;
         }
     }
 

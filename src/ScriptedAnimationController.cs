@@ -39,7 +39,7 @@ public class ScriptedAnimationController : MonoBehaviour
 		
 		if(animPlay)
 		{
-			time += Time.deltaTime * 1;
+			time += Time.deltaTime;
 		}
 		
 		// The comparison is strict, so with mainDelay 0 the animation waits until the timer has
@@ -95,7 +95,7 @@ public class ScriptedAnimationController : MonoBehaviour
 		for(int i=0; i<particleEmitters.Length; i++)
 		{
 			emitterObject = particleEmitters[i].GetComponent<ParticleSystem>();		
-			emitterObject.GetComponent<ParticleSystem>().emissionRate = FXEmissionRate;
+			emitterObject.emissionRate = FXEmissionRate;
 		}
 	}
 	
@@ -106,7 +106,7 @@ public class ScriptedAnimationController : MonoBehaviour
 		for(int i=0; i<particleEmitters.Length; i++)
 		{
 			emitterObject = particleEmitters[i].GetComponent<ParticleSystem>();		
-			emitterObject.GetComponent<ParticleSystem>().emissionRate = FXEmissionRate;
+			emitterObject.emissionRate = FXEmissionRate;
 		}
 	}
 	
