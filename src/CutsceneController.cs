@@ -30,7 +30,7 @@ public class CutsceneController : MonoBehaviour
     private CutSceneCameraControl camClass;
     public GameObject mainCameraControl;
 
-    private bool hasFiredCamThing;
+    private bool handsBackToMainCamera;
 
     public GameObject m_gameManager;
 
@@ -63,7 +63,7 @@ public class CutsceneController : MonoBehaviour
     void Awake()
     {
         // Only the start trigger hands control back to the main camera once the particles stop.
-        hasFiredCamThing = isStartTrigger;
+        handsBackToMainCamera = isStartTrigger;
         rockEmissionRate = 0.0f;
         camClass = FindObjectOfType<CutSceneCameraControl>();
         // Runs after rockEmissionRate is zeroed, so every emitter starts with no emission; each
@@ -118,10 +118,10 @@ public class CutsceneController : MonoBehaviour
             hasTurnedOffParticles = true;
             rockEmissionRate = 0.0f;
 
-            if (hasFiredCamThing && camClass != null)
+            if (handsBackToMainCamera && camClass != null)
             {
                 camClass.SwitchToMainGameCamera();
-                hasFiredCamThing = false;
+                handsBackToMainCamera = false;
             }
         }
 

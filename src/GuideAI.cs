@@ -5,13 +5,13 @@ public class GuideAI : MonoBehaviour
     public Transform target;
     public float wander;
     
-    private float squirrel;
+    private float fullAttentionSpan;
     public float verticalFlyPoint = 3f;
-    public float bobbingHeight = 1f; // Амплитуда обкачки.
-    public float bobSpeed = 0.5f;  // Скорость обкачки.
+    public float bobbingHeight = 1f; // Bobbing amplitude.
+    public float bobSpeed = 0.5f;  // Bobbing speed.
     public float c = 0.5f;
     public float x = 0.01f;
-    public float speed = 0.01f; //Скорость на точку, к которой он летит.
+    public float speed = 0.01f; //Speed toward the point it flies to.
     
     public float attentionSpan = 10f;
     
@@ -19,7 +19,7 @@ public class GuideAI : MonoBehaviour
     {
         // Reset period is twice the starting span: with 10, wander first flips after 10 seconds,
         // then every 20.
-        squirrel = attentionSpan * 2;
+        fullAttentionSpan = attentionSpan * 2;
     }
 
     private void LateUpdate()
@@ -51,7 +51,7 @@ public class GuideAI : MonoBehaviour
         if(attentionSpan <= 0)
         {
             wander = wander * -1;
-            attentionSpan = squirrel;
+            attentionSpan = fullAttentionSpan;
         }
     }
 }

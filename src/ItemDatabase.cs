@@ -111,8 +111,8 @@ public class ItemDatabase : MonoBehaviour {
 		//for initializing the card deck
 		if(!hasDeckOfCards)
 		{
-			string json2 = Newtonsoft.Json.JsonConvert.SerializeObject(m_cardDeck);
-			PlayerPrefs.SetString("CardDeck", json2);
+			string cardDeckJson = Newtonsoft.Json.JsonConvert.SerializeObject(m_cardDeck);
+			PlayerPrefs.SetString("CardDeck", cardDeckJson);
 		}
 
 		//This makes Slots
@@ -273,8 +273,8 @@ public class ItemDatabase : MonoBehaviour {
 		PlayerPrefs.SetString("PlayerDeck", json);
 
 		//this is setting the card deck minus the card that was just found.
-		string json2 = Newtonsoft.Json.JsonConvert.SerializeObject(m_cardDeck);
-		PlayerPrefs.SetString("CardDeck", json2);
+		string cardDeckJson = Newtonsoft.Json.JsonConvert.SerializeObject(m_cardDeck);
+		PlayerPrefs.SetString("CardDeck", cardDeckJson);
 			
 	}
 

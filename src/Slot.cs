@@ -16,7 +16,7 @@ public class Slot : MonoBehaviour {
 	public GameObject IParticles;
 	public Image	m_rarityIcon;
 
-	private ParticleSystem IPTC;
+	private ParticleSystem iconParticleSystem;
 
 	Button m_button;
 
@@ -85,8 +85,8 @@ public class Slot : MonoBehaviour {
 			// Needs objects tagged "IcP" and "offGUI" in the scene, and an inactive object is not
 			// found.
 			IParticles = GameObject.FindGameObjectWithTag("IcP");
-			IPTC = IParticles.GetComponent<ParticleSystem>();
-			IPTC.Play();	
+			iconParticleSystem = IParticles.GetComponent<ParticleSystem>();
+			iconParticleSystem.Play();	
 			backgroundThings = GameObject.FindGameObjectWithTag ("offGUI");
 			backgroundThings.SetActive(false);
 		}

@@ -19,16 +19,16 @@ public class StartupColorChanger : MonoBehaviour
 		{
 			sRenderer.color = m_spriteColor;
 		}
-		foreach(MeshRenderer sRenderer2 in m_meshes)
+		foreach(MeshRenderer meshRenderer in m_meshes)
 		{
 			// Reading .material gives each renderer its own instance, so shared materials stay
 			// unchanged.
-			sRenderer2.material.color = m_spriteColor;
+			meshRenderer.material.color = m_spriteColor;
 		}
 		
-		foreach(Light sRenderer3 in m_lights)
+		foreach(Light sceneLight in m_lights)
 		{
-			sRenderer3.color = m_lightColor;
+			sceneLight.color = m_lightColor;
 		}
 		
 	}
